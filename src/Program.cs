@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Diagnostics;
+
+namespace UninstallDriver
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            string InstallPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\TRENDnet\ObdaLor Bluetooth 5.0 USB Driver";
+            string dpinstpath = InstallPath + @"\dpinst.exe";
+            // The .inf path is quoted because the install folder name contains spaces.
+            string arg = "/Q /D /U \"" + InstallPath + "\\Rtkfilter.inf\"";
+            string sysPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\System32\drivers\RtkBtfilter.sys";
+            string firmwarePath = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\rtl8761b_mp_chip_bt40_fw_asic_rom_patch_new";
+
+            //Start Uninstall
+            Process p = new Process();
+
+            ProcessStartInfo info = new ProcessStartInfo();
+            info.WindowStyle = ProcessWindowStyle.Hidden;
+            // The runas verb takes effect only with UseShellExecute set to true. If the elevation
+            // prompt is declined, Start throws.
+            info.Verb = "runas";
+            info.UseShellExecute = true;
+            info.FileName = dpinstpath;
+            info.Arguments = arg;
+            p.StartInfo = info;
+            p.Start();
+            // Wait for the uninstaller to finish, because dpinst.exe and the .inf live in the
+            // folder deleted below.
+            p.WaitForExit();
+            //End Uninstall
+
+            //File Delete
+            foreach (string FileSystemEntries in Directory.GetFileSystemEntries(InstallPath))
+            {
+                if (File.Exists(FileSystemEntries))
+                {
+                    FileInfo info2 = new FileInfo(FileSystemEntries);
+                    // Read-only files make File.Delete throw, so that attribute is cleared first.
+                    if (info2.Attributes.ToString().IndexOf("ReadOnly") != -1)
+                    {
+                        info2.Attributes = FileAttributes.Normal;
+                    }
+                    File.Delete(FileSystemEntries);
+                }
+            }
+
+            DirectoryInfo dInfo = new DirectoryInfo(InstallPath);
+            // Directory.Delete is non-recursive and throws if any subfolder remains, since the
+            // loop removes only files.
+            dInfo.Attributes = default(System.IO.FileAttributes);
+            Directory.Delete(InstallPath);
+
+            // The parent folder is removed only when it holds no files. Remaining subfolders still
+            // make the delete throw.
+            if (Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\TRENDnet").Length == 0)
+            {
+                Directory.Delete(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\TRENDnet");
+            }
+
+            // File.Delete does not throw when the file is already absent.
+            File.Delete(sysPath);
+            File.Delete(firmwarePath);
+            //End Files Delete
+
+            Console.WriteLine("Driver Uninstall Finished");
+        }
+    }
+}
