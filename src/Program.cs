@@ -54,9 +54,9 @@ namespace UninstallDriver
             dInfo.Attributes = default(System.IO.FileAttributes);
             Directory.Delete(InstallPath);
 
-            // The parent folder is removed only when it holds no files. Remaining subfolders still
-            // make the delete throw.
-            if (Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\TRENDnet").Length == 0)
+            // The parent folder is removed only when it holds nothing at all, since other products
+            // sit in subfolders of it.
+            if (Directory.GetFileSystemEntries(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\TRENDnet").Length == 0)
             {
                 Directory.Delete(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\TRENDnet");
             }

@@ -34,5 +34,13 @@ out=$(uninstall)
     [ ! -e /TRENDnet ] && [ ! -e /System32/drivers/RtkBtfilter.sys ] && [ ! -e "$firmwarePath" ]
 check "uninstall runs dpinst and removes the driver's files and the vendor folder" $?
 
+stubs/install-driver.sh
+mkdir /TRENDnet/Other
+rm /System32/drivers/RtkBtfilter.sys
+out=$(uninstall)
+[ "$(tail -n 1 <<<"$out")" = "Driver Uninstall Finished" ] &&
+    [ ! -e "$InstallPath" ] && [ ! -e "$firmwarePath" ] && [ -d /TRENDnet/Other ]
+check "vendor folder holding another product stays, and a missing .sys is passed" $?
+
 echo "$passed passed, $failed failed"
 [ "$failed" -eq 0 ]
