@@ -34,7 +34,7 @@ namespace UninstallDriver
             //End Uninstall
 
             //File Delete
-            foreach (string FileSystemEntries in Directory.GetFileSystemEntries(InstallPath))
+            foreach (string FileSystemEntries in Directory.GetFileSystemEntries(InstallPath, "*", SearchOption.AllDirectories))
             {
                 if (File.Exists(FileSystemEntries))
                 {
@@ -49,10 +49,10 @@ namespace UninstallDriver
             }
 
             DirectoryInfo dInfo = new DirectoryInfo(InstallPath);
-            // Directory.Delete is non-recursive and throws if any subfolder remains, since the
+            // Directory.Delete is recursive, for the emptied subfolders that remain, since the
             // loop removes only files.
             dInfo.Attributes = default(System.IO.FileAttributes);
-            Directory.Delete(InstallPath);
+            Directory.Delete(InstallPath, true);
 
             // The parent folder is removed only when it holds nothing at all, since other products
             // sit in subfolders of it.

@@ -35,6 +35,15 @@ out=$(uninstall)
 check "uninstall runs dpinst and removes the driver's files and the vendor folder" $?
 
 stubs/install-driver.sh
+mkdir "$InstallPath/x64"
+echo driver > "$InstallPath/x64/RtkBtfilter.sys"
+chmod a-w "$InstallPath/x64/RtkBtfilter.sys"
+out=$(uninstall)
+[ "$(tail -n 1 <<<"$out")" = "Driver Uninstall Finished" ] &&
+    [ ! -e /TRENDnet ] && [ ! -e /System32/drivers/RtkBtfilter.sys ] && [ ! -e "$firmwarePath" ]
+check "install folder with a subfolder is removed whole, then the .sys and firmware" $?
+
+stubs/install-driver.sh
 mkdir /TRENDnet/Other
 rm /System32/drivers/RtkBtfilter.sys
 out=$(uninstall)
