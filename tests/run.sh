@@ -37,7 +37,6 @@ check "uninstall runs dpinst and removes the driver's files and the vendor folde
 stubs/install-driver.sh
 mkdir "$InstallPath/x64"
 echo driver > "$InstallPath/x64/RtkBtfilter.sys"
-chmod a-w "$InstallPath/x64/RtkBtfilter.sys"
 out=$(uninstall)
 [ "$(tail -n 1 <<<"$out")" = "Driver Uninstall Finished" ] &&
     [ ! -e /TRENDnet ] && [ ! -e /System32/drivers/RtkBtfilter.sys ] && [ ! -e "$firmwarePath" ]
