@@ -34,17 +34,17 @@ namespace UninstallDriver
             //End Uninstall
 
             //File Delete
-            foreach (string FileSystemEntries in Directory.GetFileSystemEntries(InstallPath, "*", SearchOption.AllDirectories))
+            foreach (string fileSystemEntry in Directory.GetFileSystemEntries(InstallPath, "*", SearchOption.AllDirectories))
             {
-                if (File.Exists(FileSystemEntries))
+                if (File.Exists(fileSystemEntry))
                 {
-                    FileInfo info2 = new FileInfo(FileSystemEntries);
+                    FileInfo info2 = new FileInfo(fileSystemEntry);
                     // Read-only files make File.Delete throw, so that attribute is cleared first.
                     if (info2.Attributes.ToString().IndexOf("ReadOnly") != -1)
                     {
                         info2.Attributes = FileAttributes.Normal;
                     }
-                    File.Delete(FileSystemEntries);
+                    File.Delete(fileSystemEntry);
                 }
             }
 
