@@ -38,11 +38,11 @@ namespace UninstallDriver
             {
                 if (File.Exists(fileSystemEntry))
                 {
-                    FileInfo info2 = new FileInfo(fileSystemEntry);
+                    FileInfo fileInfo = new FileInfo(fileSystemEntry);
                     // Read-only files make File.Delete throw, so that attribute is cleared first.
-                    if (info2.Attributes.ToString().IndexOf("ReadOnly") != -1)
+                    if (fileInfo.Attributes.ToString().IndexOf("ReadOnly") != -1)
                     {
-                        info2.Attributes = FileAttributes.Normal;
+                        fileInfo.Attributes = FileAttributes.Normal;
                     }
                     File.Delete(fileSystemEntry);
                 }
